@@ -254,7 +254,7 @@ public class MainController : MonoBehaviour {
             
             return;
         }
-        if (gamePlaying && ThrowBallOnSwipe.instance.mThrowRange == ThrowBallOnSwipe.ThrowRange.Near)
+        if (gamePlaying && ThrowBallOnSwipe.instance.mThrowRange == ThrowBallOnSwipe.ThrowRange.TooClose)
         {
             if (!TooCloseMenu.active)
             {
