@@ -268,7 +268,7 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width = 640, height = 960;
+        public static int width, height;
     }
 
     public static class Input
