@@ -10,6 +10,7 @@ public class LoadingScreen : MonoBehaviour
 	void Start ()
 	{
 		StartCoroutine(LoadGame());
+		StartCoroutine(CycleBalls());
 	}
 	
 	IEnumerator LoadGame()

@@ -72,6 +72,7 @@ public class ThrowBallOnSwipe : MonoBehaviour
         }
 
         UpdateThrowRange();
+        UpdateRangeText();
 
         // When not dragging, the pointer eases back to y = 200. Its scale follows, so at y = 100
         // the scale is 2, and at y = 200 it is 1.
@@ -341,6 +342,11 @@ public class ThrowBallOnSwipe : MonoBehaviour
 
     void ThrowBall()
     {
+        GameObject newBall = (GameObject)Instantiate(ball, showBall.transform.position, ball.transform.rotation);
 
+        // Pitched along the camera's view, turned sideways by the swipe as RollBall turns its roll.
+        Vector3 throwDirection = Quaternion.AngleAxis(deviationAngle * swipeDirection.normalized.x, Vector3.up) * Camera.main.transform.forward;
+
+        newBall.rigidbody.AddForce(throwDirection * (5 + 10 * powerBuilt), ForceMode.Impulse);
     }
 }
