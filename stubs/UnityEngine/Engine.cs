@@ -178,7 +178,7 @@ namespace UnityEngine
             if (g != null)
             {
                 foreach (Transform child in g.transform.children.ToArray()) Kill(child.gameObject);
-                g.activeSelf = false;
+                g.dying = true;
                 foreach (Component c in g.components.ToArray()) Kill(c);
                 g.transform.SetParent(null);
                 objects.Remove(g);
