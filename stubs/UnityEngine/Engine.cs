@@ -298,13 +298,13 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value)
         {
-            GetInt(key);
+            if (prefs == null) Load();
             prefs[key] = value;
         }
 
         public static void Save()
         {
-            GetInt("");
+            if (prefs == null) Load();
             File.WriteAllLines(file, prefs.Select(p => p.Key + "=" + p.Value));
         }
     }

@@ -55,7 +55,6 @@ namespace UnityEngine
     {
         public Vector3 point;
         public Collider collider;
-        public float distance;
     }
 
     public static class Physics
@@ -139,7 +138,7 @@ namespace UnityEngine
                 }
                 if (enter > exit || enter < 0) continue;
                 best = enter;
-                hit = new RaycastHit { point = ray.origin + ray.direction * enter, collider = c, distance = enter };
+                hit = new RaycastHit { point = ray.origin + ray.direction * enter, collider = c };
             }
             return hit.collider != null;
         }
