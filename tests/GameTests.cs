@@ -16,7 +16,7 @@ public class GameTests
 
     /// <summary>Launches the example as a player would, with no saved PlayerPrefs and no sign-in
     /// choice yet, then runs the commands; returns what it printed.</summary>
-    internal static string Play(string gameMode, string throwMode, params string[] commands)
+    static string Play(string gameMode, string throwMode, params string[] commands)
     {
         File.Delete("PlayerPrefs.txt");
         GameCommunity.deferred = false;
@@ -30,7 +30,7 @@ public class GameTests
 
     /// <summary>Program.Launch as in a new process: the static events that the last launch's
     /// scripts subscribed to are gone.</summary>
-    internal static void Launch(params string[] args)
+    static void Launch(params string[] args)
     {
         foreach (Type type in new[] { typeof(ScoreBoard), typeof(FingerGestures) })
             foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.NonPublic))
@@ -38,12 +38,12 @@ public class GameTests
         Program.Launch(args);
     }
 
-    internal static string Started(string gameMode, string throwMode = "Arc")
+    static string Started(string gameMode, string throwMode = "Arc")
     {
         return Play(gameMode, throwMode, "press PlayAgainButtonClicked", "later", "press StartGame", "found 0 1.5 -12");
     }
 
-    internal static string Then(params string[] commands)
+    static string Then(params string[] commands)
     {
         return Printed(() => { foreach (string command in commands) Program.Command(command); });
     }
@@ -58,7 +58,7 @@ public class GameTests
         return output.ToString();
     }
 
-    internal static void Until(Func<bool> condition)
+    static void Until(Func<bool> condition)
     {
         for (int frame = 0; frame < 600 && !condition(); frame++) Engine.Frame();
     }
