@@ -61,8 +61,7 @@ namespace UnityEngine
             loading++;
             try { build(); }
             finally { loading--; }
-            foreach (GameObject g in objects.Skip(first).ToArray())
-                foreach (Component c in g.components.ToArray()) Refresh(c);
+            foreach (GameObject g in objects.Skip(first).ToArray()) g.RefreshComponents();
         }
 
         /// <summary>Keeps go and its children out of the scene, for Instantiate to copy in.</summary>
@@ -133,8 +132,7 @@ namespace UnityEngine
                 if (place != null) place(copy);
             }
             finally { loading--; }
-            foreach (GameObject g in copy.Hierarchy().ToArray())
-                foreach (Component c in g.components.ToArray()) Refresh(c);
+            foreach (GameObject g in copy.Hierarchy().ToArray()) g.RefreshComponents();
             return copy;
         }
 

@@ -77,8 +77,13 @@ namespace UnityEngine
                 if (activeSelf == value) return;
                 activeSelf = value;
                 if (!value) Engine.routines.RemoveAll(r => ReferenceEquals(r.owner.gameObject, this));
-                foreach (Component c in components.ToArray()) Engine.Refresh(c);
+                RefreshComponents();
             }
+        }
+
+        internal void RefreshComponents()
+        {
+            foreach (Component c in components.ToArray()) Engine.Refresh(c);
         }
 
         public void SetActiveRecursively(bool state)
