@@ -41,6 +41,6 @@ public class Ball : MonoBehaviour {
 	}
 	
 	void OnDestroy (){
-		if(!isGood) ScoreBoard.MissedShot(); //turnover if bad ball
+		if(!isGood && enabled) ScoreBoard.MissedShot(); //turnover if bad ball not already counted on the floor
 	}
 }

@@ -20,10 +20,10 @@ public class HoopSlide : MonoBehaviour
 	
 	void NewPosition()
 	{
-		// x = 2.5 * sin((startTime - now) * speed + initialOffest * 360), so x stays between -2.5
-		// and 2.5.
+		// x = 2.5 * sin((startTime - now) * speed + initialOffest * 360 degrees), so x stays between
+		// -2.5 and 2.5.
 		float z = (startTime - Time.time)*speed;
-		z = z + initialOffest*360;
+		z = z + initialOffest*360*Mathf.Deg2Rad;
 		z = Mathf.Sin(z)*2.5f;
 		Vector3 newPos = transform.position;
 		if(switchDireciton)

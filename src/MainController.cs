@@ -165,12 +165,12 @@ public class MainController : MonoBehaviour {
 	/// </summary>
 	void TestClick(int fingerIndex, Vector2 pos) {
 		RaycastHit hit;
-		if (Physics.Raycast(UICamera.mainCamera.ScreenPointToRay(Input.mousePosition), out hit)) {
+		if (Physics.Raycast(UICamera.mainCamera.ScreenPointToRay(pos), out hit)) {
 			// DontRequireReceiver lets colliders without an OnClicky handler be hit without an
 			// error.
 			hit.collider.SendMessage("OnClicky", SendMessageOptions.DontRequireReceiver);
 		} else {
-			if (Physics.Raycast(Camera.mainCamera.ScreenPointToRay(Input.mousePosition), out hit)) {
+			if (Physics.Raycast(Camera.mainCamera.ScreenPointToRay(pos), out hit)) {
 				hit.collider.SendMessage("OnClicky", SendMessageOptions.DontRequireReceiver);
 			}
 		}
@@ -310,7 +310,7 @@ public class MainController : MonoBehaviour {
     }
     /// <summary>
     /// ScoreBoard events are static, so these subscriptions outlive the round; each handler removes
-    /// itself when it fires.
+    /// itself when it fires, and those of a session left unfinished are removed here first.
     /// </summary>
     void SetupGameSession()
     {
@@ -321,6 +321,12 @@ public class MainController : MonoBehaviour {
         ScoreBoard.instance.Goals = 0;
         throwBallController.enabled = true;
         ScoreBoard.ResetShots();
+        ScoreBoard.OnFiveShotsMade -= StartCarDriving;
+        ScoreBoard.OnFiveShotsMade -= ToggleStage1;
+        ScoreBoard.OnFiveShotsMade -= ToggleStage2;
+        ScoreBoard.OnFiveShotsMade -= ToggleStage3;
+        ScoreBoard.OnFiveShotsMade -= ToggleStage4;
+        ScoreBoard.OnTwentyShotsMade -= StartTimer;
 
 		AmbientCrowdAudio.active = true;
 		AmbientCrowdAudio.GetComponent<AudioSource>().Play();
@@ -595,8 +601,11 @@ public class MainController : MonoBehaviour {
     /// </summary>
     public void EndGame()
     {
-        Car.transform.parent = null;
-        Car.transform.localScale = CachedCarScale;
+        if (Car.transform.parent == CarRotationParent.transform)
+        {
+            Car.transform.parent = null;
+            Car.transform.localScale = CachedCarScale;
+        }
 
         FingerGestures.OnDragMove -= OnDragMove;
         FingerGestures.OnPinchMove -= OnPinchMove;
@@ -627,11 +636,11 @@ public class MainController : MonoBehaviour {
 
     void PauseAudio()
     {
-        // A new list each time, so only sources found in the latest pause are resumed.
+        // A new list each time, so only sources playing at the latest pause are resumed.
         pausedClips = new List<AudioSource>();
         AudioSource[] clips = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
 
-        pausedClips.AddRange(clips);
+        pausedClips.AddRange(System.Array.FindAll(clips, source => source.isPlaying));
 
         foreach (AudioSource clip in pausedClips)
         {
@@ -688,7 +697,7 @@ public class MainController : MonoBehaviour {
             Camera.main.transform.rotation = Quaternion.Euler(90, 0, 0);
         }
 
-        if (gamePlaying)
+        if (gamePlaying && !isTracking)
         {
             PauseAudio();
             HideGameUI();

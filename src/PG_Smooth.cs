@@ -15,7 +15,7 @@ public class PG_Smooth : MonoBehaviour
 	{
 		// Each frame closes 20% of the gap to this frame's pose at the default sensitivity,
 		// damping jitter.
-		Vector3 newPos = Vector3.Slerp(lastPos, transform.position, sensitivityScale);
+		Vector3 newPos = Vector3.Lerp(lastPos, transform.position, sensitivityScale);
 		transform.position = newPos;
 		lastPos = newPos;
 		

@@ -42,6 +42,7 @@ public class ThrowBallOnSwipe : MonoBehaviour
         FingerGestures.OnDragMove += KeepDragging;
         instance = this;
         showBall.SetActiveRecursively(true);
+        ballAppearTime = Time.timeSinceLevelLoad;
     }
 
     void OnDisable()
@@ -169,9 +170,9 @@ public class ThrowBallOnSwipe : MonoBehaviour
 
         powerBuilt = Mathf.Clamp(swipeDirection.magnitude / Screen.height * 5, 0.15f, 1);
 
-		// If the ball is hidden, the swipe is in cooldown: nothing is thrown and no shot is
-		// counted.
-		if (!showBall.active) {
+		// If the ball is hidden, the swipe is in cooldown, and an arc needs a tracked marker: either
+		// way nothing is thrown and no shot is counted.
+		if (!showBall.active || (mThrowMode == ThrowModes.Arc && !MainController.instance.isTracking)) {
 
 			return;
 		}

@@ -8,7 +8,7 @@ public class VelocityPrediciton : MonoBehaviour
 
 	// Use this for initialization
 	void Start () {
-	
+		lastPosition = transform.position;
 	}
 	
 	// Update is called once per frame

@@ -92,7 +92,7 @@ public class ScoreBoard : MonoBehaviour
 
             foreach (float f in reactionTimes)
             {
-                // Only times of 1 second or less count toward the average.
+                // Only times of 1 second or less count toward the average; with none it is 0.
                 if (f <= 1)
                 {
                     count++;
@@ -100,7 +100,7 @@ public class ScoreBoard : MonoBehaviour
                 }
              }
 
-            return sum/count;
+            return count > 0 ? sum/count : 0;
         }
     }
     #endregion
@@ -174,6 +174,7 @@ public class ScoreBoard : MonoBehaviour
     {
         // Goals and the saved bestChain are not reset here; SetupGameSession clears Goals itself.
         shotsMade = shotsMissed = shotsShot = currentChain = bestChainThisSession = 0;
+        isChain = false;
         GoalLabel.text = "0";
         reactionTimes.Clear();
     }

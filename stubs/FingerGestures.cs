@@ -13,21 +13,18 @@ public static class FingerGestures
 
     public static void Tap(Vector2 position)
     {
-        Input.mousePosition = new Vector3(position.x, position.y);
         if (OnFingerDown != null) OnFingerDown(0, position);
     }
 
     /// <summary>Begin, a move each frame, then the end, over moves + 1 frames.</summary>
     public static void Drag(Vector2 from, Vector2 to, int moves = 5)
     {
-        Input.mousePosition = new Vector3(from.x, from.y);
         if (OnDragBegin != null) OnDragBegin(from, from);
         Vector2 last = from;
         for (int i = 1; i <= moves; i++)
         {
             Engine.Frame();
             Vector2 position = from + (to - from) * ((float)i / moves);
-            Input.mousePosition = new Vector3(position.x, position.y);
             if (OnDragMove != null) OnDragMove(position, position - last);
             last = position;
         }

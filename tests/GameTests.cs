@@ -150,6 +150,12 @@ public class GameTests
         Assert.True(Game.timeElapsed > clock + 0.9f);
         Assert.True(crowd.isPlaying);
         Assert.True(Game.InGameMenu.active);
+
+        // A second marker still seen keeps the round going.
+        new GameObject("SecondTarget").AddComponent<DefaultTrackableEventHandler>().OnTrackingFound();
+        Then("lost", "wait 1");
+        Assert.Equal(1, Time.timeScale);
+        Assert.True(crowd.isPlaying);
     }
 
     [Fact]
@@ -163,6 +169,11 @@ public class GameTests
 
         Assert.Contains("PlayerRangeText: 2 Point Range", Then("found 0 1.5 -12"));
         Assert.False(Game.TooCloseMenu.active);
+
+        // With no marker an arc throws nothing, so no shot is counted either.
+        ThrowBallOnSwipe.instance.enableTooClose = false;
+        Then("lost", Throw);
+        Assert.Equal(0, Board.shotsShot);
     }
 
     [Theory]
@@ -207,8 +218,8 @@ public class GameTests
         Assert.Equal(2, Board.currentChain);
         Assert.Equal(2, PlayerPrefs.GetInt("bestChain"));
 
-        // Beside the bucket: the ball hits the wall and lands on the floor.
-        Then("found 4 1.5 -12", Throw, "wait 3");
+        // Beside the bucket: the ball hits the wall and lands on the floor, and is gone 8 s later.
+        Then("found 4 1.5 -12", Throw, "wait 9");
         Assert.Equal(0, Board.currentChain);
         Assert.Equal(2, Board.bestChainThisSession);
         Assert.Equal(3, Board.shotsMade);
@@ -319,7 +330,12 @@ public class GameTests
         Assert.Contains("Home Screen", printed);
         Assert.Contains("community screen", Then("press ShowLeaderboardFull"));
 
-        printed = Then("press PlayAgainButtonClicked", "press StartGame", "press ResetGame");
+        Vector3 carScale = Game.Car.transform.localScale;
+        printed = Then("press PlayAgainButtonClicked", "press StartGame")
+            + Printed(() => { for (int make = 0; make < 5; make++) ScoreBoard.MadeShot(); })
+            + Then("press ResetGame");
+        Assert.Equal(2, printed.Split('\n').Count(line => line == "sound: lever-drop"));
+        Assert.Equal(carScale, Game.Car.transform.localScale);
         Assert.True(Game.MainMenu.active);
         Assert.False(Game.EndGameMenu.active);
         Assert.Contains("FinalScore: 0", printed);

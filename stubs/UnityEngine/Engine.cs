@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (3.x API): the host's frame loop and the static services around it
-// (Time, levels, coroutines, messages, Debug, Screen, Input, PlayerPrefs). Plain, not the engine.
+// (Time, levels, coroutines, messages, Debug, Screen, PlayerPrefs). Plain, not the engine.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -267,11 +267,6 @@ namespace UnityEngine
     public static class Screen
     {
         public static int width, height;
-    }
-
-    public static class Input
-    {
-        public static Vector3 mousePosition;
     }
 
     /// <summary>Kept in a small file in the working folder; Save writes it.</summary>

@@ -37,6 +37,8 @@ namespace UnityEngine
         internal static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
         internal static Vector3 Divide(Vector3 a, Vector3 b) { return new Vector3(a.x / b.x, a.y / b.y, a.z / b.z); }
 
+        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return a + (b - a) * Mathf.Clamp01(t); }
+
         /// <summary>As Unity's: the direction turns along the arc, the length is lerped, t is clamped.</summary>
         public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
         {
@@ -50,6 +52,7 @@ namespace UnityEngine
             return dir.normalized * (ma + (mb - ma) * t);
         }
 
+        public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y); }
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
