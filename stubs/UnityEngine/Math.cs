@@ -44,10 +44,10 @@ namespace UnityEngine
         {
             t = Mathf.Clamp01(t);
             float ma = a.magnitude, mb = b.magnitude;
-            if (ma < 1e-5f || mb < 1e-5f) return a + (b - a) * t;
+            if (ma < 1e-5f || mb < 1e-5f) return Lerp(a, b, t);
             Vector3 da = a / ma, db = b / mb;
             float angle = (float)System.Math.Acos(Mathf.Clamp(Dot(da, db), -1, 1));
-            Vector3 dir = angle < 1e-4f ? da + (db - da) * t
+            Vector3 dir = angle < 1e-4f ? Lerp(da, db, t)
                 : (da * Mathf.Sin((1 - t) * angle) + db * Mathf.Sin(t * angle)) / Mathf.Sin(angle);
             return dir.normalized * (ma + (mb - ma) * t);
         }
