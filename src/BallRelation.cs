@@ -16,14 +16,14 @@ public class BallRelation : MonoBehaviour {
 		followingObject =  transform.parent;
 		// Unparented so that only the holder deltas applied in Update move the ball.
 		transform.parent = null;
-		originalPosition = lastPosition = followingObject.transform.position;
+		originalPosition = lastPosition = followingObject.position;
 	}
 	
 	// Update is called once per frame
 	void Update () {
 		// Only the holder's movement since last frame is added, so the ball keeps its own offset.
-		difference = followingObject.transform.position - lastPosition;
-		lastPosition = followingObject.transform.position;
+		difference = followingObject.position - lastPosition;
+		lastPosition = followingObject.position;
 			
 		transform.position += difference;
 		// check if it should stop

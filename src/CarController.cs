@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// Moves the car prop between four nodes by playing clips named "Car-&lt;from&gt;-&lt;to&gt;",
@@ -75,7 +76,7 @@ public class CarController : MonoBehaviour
 	
 	void NextDrive()
 	{
-		System.Collections.Generic.List<PositionNodes> validNodes = new System.Collections.Generic.List<PositionNodes>();
+		List<PositionNodes> validNodes = new List<PositionNodes>();
 		switch(currentNode)
 		{
 		case PositionNodes.TC:
@@ -99,7 +100,7 @@ public class CarController : MonoBehaviour
 		}
 		// The int overload of Random.Range excludes its maximum, so every listed node can be
 		// picked.
-		nextNode = validNodes[UnityEngine.Random.Range(0,validNodes.Count)];
+		nextNode = validNodes[Random.Range(0,validNodes.Count)];
 		
 		string clipName = "Car-" + currentNode.ToString() + "-" + nextNode.ToString();
 		// Every "Car-X-Y" clip must exist on the Animation component, or this line fails.

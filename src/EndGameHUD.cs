@@ -66,9 +66,9 @@ public class EndGameHUD : MonoBehaviour
 		if(ScoreBoard.instance == null)
 			return;
 			
-		shotsMade = (ScoreBoard.instance.shotsMade);
-		shotsAttempted = (ScoreBoard.instance.shotsShot);
-		accuracy = (ScoreBoard.instance.accuracy);
+		shotsMade = ScoreBoard.instance.shotsMade;
+		shotsAttempted = ScoreBoard.instance.shotsShot;
+		accuracy = ScoreBoard.instance.accuracy;
 		biggestChain = ScoreBoard.instance.bestChainThisSession;
 		
 		shotsMadeLabel.text = string.Empty + shotsMade;

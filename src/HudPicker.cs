@@ -31,7 +31,7 @@ public class HudPicker : MonoBehaviour
 				// Ratio is width over height times 100. For example, 768x1024 gives 75 (Tall_3x4)
 				// and 1136x640 gives 177.5 (Wide_16x9). A zero height gives infinity or NaN, which
 				// falls through to Wide_16x9.
-				float ratio = (100f*width)/(float)(height);
+				float ratio = 100f*width/height;
 				Debug.Log(ratio);
 				// Only one layout is activated, so all of them should start inactive.
 				if(ratio < 60)

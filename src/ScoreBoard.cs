@@ -109,7 +109,7 @@ public class ScoreBoard : MonoBehaviour
     {
         get
         {
-            return (float)shotsMade / (float)shotsShot;
+            return (float)shotsMade / shotsShot;
         }
     }
 

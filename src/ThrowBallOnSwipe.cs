@@ -225,7 +225,7 @@ public class ThrowBallOnSwipe : MonoBehaviour
         // sideways by up to 0.5 units by the swipe.
         if (Mathf.Abs(angleOfView) < 5)
         {
-            destination = target.transform.position;
+            destination = target.position;
             destination -= Vector3.Cross(Camera.main.transform.forward, Vector3.up) * 0.5f * swipeDirection.normalized.x;
         }
         else
@@ -241,7 +241,7 @@ public class ThrowBallOnSwipe : MonoBehaviour
         }
 
         // The launch angle spans 10° to 60°; at the 0.15 power floor it is 17.5°.
-        float angle = (10 + powerBuilt * 50);
+        float angle = 10 + powerBuilt * 50;
         newguy.rigidbody.velocity = ParabolicVelocity(newguy.transform, destination, angle);
         newguy.rigidbody.angularVelocity = newguy.transform.forward * 5;
     }
@@ -278,7 +278,7 @@ public class ThrowBallOnSwipe : MonoBehaviour
         destination.y += Random.Range(-0.5f, 0.5f) * powerBuilt;
         destination.x += swipeDirection.normalized.x;
 
-        float angle = (5 + powerBuilt * 40);
+        float angle = 5 + powerBuilt * 40;
         newguy.rigidbody.velocity = ParabolicVelocity(newguy.transform, destination, angle);
         newguy.rigidbody.angularVelocity = newguy.transform.forward * 5;
     }
