@@ -71,12 +71,12 @@ public class EndGameHUD : MonoBehaviour
 		accuracy = ScoreBoard.instance.accuracy;
 		biggestChain = ScoreBoard.instance.bestChainThisSession;
 		
-		shotsMadeLabel.text = string.Empty + shotsMade;
-		shotsAttemptedLabel.text = string.Empty + shotsAttempted;
+		shotsMadeLabel.text = shotsMade.ToString();
+		shotsAttemptedLabel.text = shotsAttempted.ToString();
 		// Accuracy is a fraction, e.g. 0.756 shows as "76%".
 		accuracyLabel.text = string.Format("{0:#0}%", accuracy*100);
 		
-		biggestChainLabel.text = string.Empty + biggestChain;
+		biggestChainLabel.text = biggestChain.ToString();
 		
 		finalScore = ScoreBoard.instance.Goals;
 		// Adds group separators, e.g. 12345 shows as "12,345"; a score of zero shows as "0".

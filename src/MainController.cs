@@ -540,7 +540,7 @@ public class MainController : MonoBehaviour {
         wall.SetActiveRecursively(true);
 
         GameObject.Find("WallJunk").SetActiveRecursively(false);
-        GameObject.Find("FinalWallScore").GetComponent<UILabel>().text = string.Empty + ScoreBoard.instance.Goals;
+        GameObject.Find("FinalWallScore").GetComponent<UILabel>().text = ScoreBoard.instance.Goals.ToString();
         
         // Cached before reparenting so EndGame can restore the car's own scale.
         CachedCarScale = Car.transform.localScale;

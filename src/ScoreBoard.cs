@@ -62,7 +62,7 @@ public class ScoreBoard : MonoBehaviour
         {
             RemainingTypeLabel.text = "Shots";
             // Shown as made/20, e.g. "12/20"; twenty makes start the finale.
-            RemainingDataLabel.text = string.Empty + shotsMade + "/20";
+            RemainingDataLabel.text = shotsMade + "/20";
         }
     }
     #endregion
@@ -191,7 +191,7 @@ public class ScoreBoard : MonoBehaviour
         scorePopup.GetComponentInChildren<UILabel>().text = "+" + points;
         scorePopup.transform.parent = MainController.instance.InGameMenu.transform;
         
-        GoalLabel.text = string.Empty + Goals;
+        GoalLabel.text = Goals.ToString();
         // Also raised by madeShot, so a bucket score raises OnShotMade twice.
         if (OnShotMade != null)
         {
