@@ -22,7 +22,6 @@ public class LerpOrientation : MonoBehaviour
 				timeElapsed = 0;
 				startPosition = transform.position;
 				startRotation = transform.rotation;
-				timeElapsed = 0;
 				init = true;
 		}
 

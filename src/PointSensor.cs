@@ -39,8 +39,7 @@ public class PointSensor : MonoBehaviour {
 		Rigidbody body = c.attachedRigidbody;
 		if (body && body.CompareTag("Ball")) {
             // Disabling the shrink keeps a scored ball at its size.
-            ShrinkAndDie ShrinkyDink = body.GetComponent<ShrinkAndDie>();
-            ShrinkyDink.enabled = false;
+            body.GetComponent<ShrinkAndDie>().enabled = false;
 
             StartCoroutine(FlashColors());
 			// Zeroing velocity keeps the ball from bouncing back out through the sensor.

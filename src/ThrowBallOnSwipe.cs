@@ -217,10 +217,6 @@ public class ThrowBallOnSwipe : MonoBehaviour
 
         Vector3 destination;
 
-        float x = swipeDirection.normalized.x;
-
-        x *= 35;
-
         // angleOfView is not set here. Under 5 degrees, the ball aims at the target, shifted
         // sideways by up to 0.5 units by the swipe.
         if (Mathf.Abs(angleOfView) < 5)
