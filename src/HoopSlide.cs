@@ -22,14 +22,14 @@ public class HoopSlide : MonoBehaviour
 	{
 		// x = 2.5 * sin((startTime - now) * speed + initialOffest * 360 degrees), so x stays between
 		// -2.5 and 2.5.
-		float z = (startTime - Time.time)*speed;
-		z = z + initialOffest*360*Mathf.Deg2Rad;
-		z = Mathf.Sin(z)*2.5f;
+		float x = (startTime - Time.time)*speed;
+		x = x + initialOffest*360*Mathf.Deg2Rad;
+		x = Mathf.Sin(x)*2.5f;
 		Vector3 newPos = transform.position;
 		if(switchDireciton)
-			z*=-1;
+			x*=-1;
 		// Overwrites world x each frame and keeps y and z.
-		newPos.x = z;
+		newPos.x = x;
 		transform.position = newPos;
 	}
 }

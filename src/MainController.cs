@@ -48,7 +48,7 @@ public class MainController : MonoBehaviour {
     public GameObject Wall;
     public GameObject mWall;
 
-    List<AudioSource> pausedClips;
+    List<AudioSource> pausedSources;
 
     #region Delegates
 
@@ -637,31 +637,31 @@ public class MainController : MonoBehaviour {
     void PauseAudio()
     {
         // A new list each time, so only sources playing at the latest pause are resumed.
-        pausedClips = new List<AudioSource>();
-        AudioSource[] clips = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+        pausedSources = new List<AudioSource>();
+        AudioSource[] sources = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
 
-        pausedClips.AddRange(System.Array.FindAll(clips, source => source.isPlaying));
+        pausedSources.AddRange(System.Array.FindAll(sources, source => source.isPlaying));
 
-        foreach (AudioSource clip in pausedClips)
+        foreach (AudioSource source in pausedSources)
         {
-            clip.Stop();
+            source.Stop();
         }
     }
 
     void ResumeAudio()
     {
-        if (pausedClips == null)
+        if (pausedSources == null)
         {
             return;
         }
-        foreach (AudioSource clip in pausedClips)
+        foreach (AudioSource source in pausedSources)
         {
             // Play after Stop restarts each clip from the beginning.
-            clip.Play();
+            source.Play();
         }
 
-        // Cleared so a second found tracker does not replay the clips.
-        pausedClips.Clear();
+        // Cleared so a second found tracker does not replay the sources.
+        pausedSources.Clear();
     }
 
     public void ResetGame()
