@@ -9,7 +9,7 @@ using Object = UnityEngine.Object;
 // The engine stand-in is one static scene, so the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>One test a job, through the example's scene and the commands a player types.</summary>
+/// <summary>Rounds played through the example's scene and the commands a player types.</summary>
 public class GameTests
 {
     const string Throw = "swipe 320 200 320 500";
